@@ -1,0 +1,17 @@
+namespace LMSAdapter
+{
+    /// <summary>
+    /// Response envelope for a learner's status in one course; user_id and course_id are not shown
+    /// being filled here, so they may stay zero after deserializing.
+    /// </summary>
+    public class CourseUserStatusResponse
+    {
+        public int user_id { get; set; }
+        public int course_id { get; set; }
+        public double executionDuration { get; set; }
+        public CourseUserStatus data { get; set; }
+        public bool success { get; set; }
+        public string version { get; set; }
+        public Error error { get; set; }
+    }
+}

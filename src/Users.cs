@@ -1,0 +1,547 @@
+namespace LMSAdapter
+{
+    using log4net;
+    using Newtonsoft.Json;
+    using System;
+    using System.Collections.Generic;
+
+
+    /// <summary>
+    /// Account calls against the platform: create, read, update, activate, login and logout links.
+    /// </summary>
+    public class Users
+    {
+        #region CONSTANTS
+
+        private static ILog LOG;
+
+        #endregion
+
+        #region constructor
+
+        //DEFAULT CONSTRUCTOR
+        public Users()
+        {
+            Users.LOG = LogManager.GetLogger(typeof(Users));
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Perform Handshake with LMS with post request
+        /// </summary>
+        /// <returns>Returns returns success message</returns>
+        public string PerformHandshake()
+        {
+            // Stays empty when the call throws, so callers get an empty string instead of an
+            // exception.
+            string strJsonResult = string.Empty;
+            try
+            {
+                strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/", "GET", string.Empty, string.Empty);
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+            }
+            return strJsonResult;
+        }
+
+
+        /// <summary>
+        /// Posting user data to LMS
+        /// </summary>
+        /// <param name="lMSCreateUser"></param>
+        /// <returns></returns>
+        public string AddUser(LMSCreateUser lMSCreateUser)
+        {
+            #region Newtonsoft.Json
+
+            string strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/API/v1.0/User", "POST", JsonConvert.SerializeObject(lMSCreateUser), "application/json");
+
+            if (!string.IsNullOrEmpty(strJsonResult))
+            {
+                //Deserialize response to object . . .
+                LMSResponse jsonSchema = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
+
+                if (jsonSchema.success)
+                {
+                    Users.LOG.Info("Successfully Submitted User At LMS ...!!!");
+                }
+                else
+                {
+                    Users.LOG.Error("Something went wrong while creating user at LMS ...!!!");
+                }
+            }
+            return strJsonResult;
+            #endregion
+
+        }
+
+        /// <summary>
+        /// POST USER DATA TO LMS
+        /// </summary>
+        /// <param name="lMSCreateUser"></param>
+        /// <returns></returns>
+        public LMSResponse AddNewUser(LMSCreateUser lMSCreateUser)
+        {
+            // Returns the parsed response with the request email copied in, or null on an empty
+            // reply or any exception.
+            try
+            {
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/API/v1.0/User", "POST", JsonConvert.SerializeObject(lMSCreateUser), "application/json");
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    LMSResponse jsonSchema = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
+                    // The response gives no email, so the one sent is attached so callers can
+                    // match results to requests.
+                    jsonSchema.email = lMSCreateUser.email;
+                    if (jsonSchema.success)
+                    {
+                        Users.LOG.Info("Successfully Submitted User At LMS ...!!!");
+                    }
+                    else
+                    {
+                        Users.LOG.Error("Something went wrong while creating user at LMS ...!!!");
+                    }
+
+                    return jsonSchema;
+                }
+            }
+            catch (Exception ex)
+            {
+
+                Users.LOG.Error(ex);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Get All user's List & details
+        /// </summary>
+        /// <returns></returns>
+        public List<UserDetails> GetAllUser()
+        {
+            try
+            {
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/API/v1.0/Users", "GET", string.Empty, string.Empty);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    GetAllUserDetailsResponse jsonSchema = JsonConvert.DeserializeObject<GetAllUserDetailsResponse>(strJsonResult);
+
+                    if (jsonSchema.success)
+                    {
+                        return jsonSchema.data;
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE FETCHING USER LIST");
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Get Catelog list of the specified user
+        /// </summary>
+        /// <param name="userId"></param>
+        /// <returns></returns>
+        public List<CatelogDetails> GetCatelogList(int userId)
+        {
+            try
+            {
+                string strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}/Catalog";
+                // The id is put into the path as digits, so no escaping is needed.
+                strURL = strURL.Replace("{{UserId}}", userId.ToString());
+
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    CatelogResponse jsonSchema = JsonConvert.DeserializeObject<CatelogResponse>(strJsonResult);
+
+                    if (jsonSchema.success)
+                    {
+                        return jsonSchema.data;
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE FETCHING CATELOG LIST");
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Get User Details by user id
+        /// </summary>
+        /// <param name="userId"></param>
+        /// <returns></returns>
+        public UserInfoResponse GetUserDetailsByUserId(int userId)
+        {
+            try
+            {
+                string strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}";
+                strURL = strURL.Replace("{{UserId}}", userId.ToString());
+
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    UserInfoResponse jsonSchema = JsonConvert.DeserializeObject<UserInfoResponse>(strJsonResult);
+                    // The reply does not carry the id, so it is set from the argument.
+                    jsonSchema.user_id = userId;
+
+                    // The envelope is returned whether or not success is true; callers must check
+                    // success and error themselves.
+                    if (jsonSchema.success)
+                    {
+                        //do nothing here
+                    }
+                    else
+                    {
+                        // The log text mentions the catalog list but this branch is the user-by-id
+                        // lookup.
+                        Users.LOG.Error("ERROR WHILE FETCHING CATELOG LIST");
+                    }
+
+                    return jsonSchema;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Activate OR Deactivate User Accounts
+        /// </summary>
+        /// <param name="userId"></param>
+        /// <param name="IsActive"></param>
+        /// <returns></returns>
+        public LMSResponse ActivateORDeactivateUser(int userId, int IsActive)
+        {
+            try
+            {
+                string strURL = string.Empty;
+                // Values other than 1 and 0 leave the URL empty and the request then fails, ending
+                // in a logged exception and a null result.
+                if (IsActive == 1)
+                {
+                    //Activate the User
+                    strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}/Activate";
+                }
+                else if (IsActive == 0)
+                {
+                    //Deactivate the User
+                    strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}/Deactivate";
+                }
+
+                strURL = strURL.Replace("{{UserId}}", userId.ToString());
+
+
+                // An empty form body is sent; the action lies wholly in the URL.
+                string strJsonResult = new LMSCommunicator().SendHTTPPUTRequest(strURL, "PUT", new List<KeyValuePair<string, string>>(), "application/x-www-form-urlencoded");
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    LMSResponse jsonSchema = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
+                    jsonSchema.user_id = userId;
+
+                    if (jsonSchema.success)
+                    {
+                        if (IsActive == 1)
+                        {
+                            //Activated User
+                            Users.LOG.Info("ACTIVATED USER ID = " + userId.ToString());
+                        }
+                        else if (IsActive == 0)
+                        {
+                            //Deactivated User
+                            Users.LOG.Info("DEACTIVATED USER ID = " + userId.ToString());
+                        }
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE ACT/DACT USER ACC  USERID = " + userId.ToString());
+                    }
+
+                    return jsonSchema;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Get auto Login URL
+        /// </summary>
+        /// <param name="loginName"></param>
+        /// <returns></returns>
+        public AutoLoginURLResponse GetAutoLoginURL(string loginName)
+        {
+            try
+            {
+                Uri baseURI = null;
+
+                string strURL = "https://courses.lms-portal.example/API/v1.0/Autologin/{{LoginName}}";
+                // The login name is inserted without URL escaping, so a name with '/', '?' or
+                // spaces changes the path.
+                strURL = strURL.Replace("{{LoginName}}", loginName);
+
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    AutoLoginURLResponse jsonSchema = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
+                    jsonSchema.login_name = loginName;
+
+                    if (jsonSchema.success)
+                    {
+                        //entire url to redirect to lms page directly appending base url with current url . . .
+                        baseURI = new Uri("https://courses.lms-portal.example/");
+                        // data is a relative path; joining it to the base gives a full address. A
+                        // leading '/' in data replaces the base path, while an absolute URL in
+                        // data replaces the base outright.
+                        baseURI = new Uri(baseURI, jsonSchema.data);
+                        jsonSchema.data = baseURI.ToString();
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE GETTING AUTO LOGIN URL");
+                    }
+
+                    return jsonSchema;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Logout User by login Name
+        /// </summary>
+        /// <param name="loginName"></param>
+        /// <returns></returns>
+        public AutoLoginURLResponse LogoutUser(string loginName)
+        {
+            try
+            {
+
+                string strURL = "https://courses.lms-portal.example/API/v1.0/Logout/{{LoginName}}";
+                // Same unescaped insertion as the auto-login URL.
+                strURL = strURL.Replace("{{LoginName}}", loginName);
+
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    AutoLoginURLResponse jsonSchema = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
+
+                    if (jsonSchema.success)
+                    {
+
+                        // Unlike GetAutoLoginURL, a reply with success set to false gives null,
+                        // not the envelope.
+                        return jsonSchema;
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE GETTING AUTO LOGIN URL");
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Get user information by email ID
+        /// </summary>
+        /// <param name="emailId"></param>
+        /// <returns></returns>
+        public UserInformationDetails GetUserListByEmailID(string emailId)
+        {
+            try
+            {
+                string strURL = "https://courses.lms-portal.example/API/v1.0/Users/{{EmailId}}";
+                // The email is placed in the path unescaped; characters such as '+' may reach the
+                // server changed.
+                strURL = strURL.Replace("{{EmailId}}", emailId);
+
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    UserInformationDetails jsonSchema = JsonConvert.DeserializeObject<UserInformationDetails>(strJsonResult);
+
+                    if (jsonSchema.success)
+                    {
+                        return jsonSchema;
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE GETTING INFO BY EMAIL ID = " + emailId);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Multiple Users can have the same login name, email address or nmls id at LMS, 
+        /// so in some scenarios it is necessary to confirm if a user account with a specific combination of login name + password exists in order to confirm if it’s the same person .
+        /// </summary>
+        /// <param name="loginName"></param>
+        /// <param name="password"></param>
+        /// <returns></returns>
+        public AccountInfo GetAccountInfo(string loginName,string password)
+        {
+            try
+            {
+                string strURL = "https://courses.lms-portal.example/API/v1.0/Account/Status";
+                // Credentials are sent as form fields through the helper, not in the URL.
+                string strJsonResult = new LMSCommunicator().SendHTTPPOSTRequest(strURL, "POST", "application/x-www-form-urlencoded", loginName, password);
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    AccountInfo jsonSchema = JsonConvert.DeserializeObject<AccountInfo>(strJsonResult);
+
+                    // found must still be checked; success only means the call worked.
+                    if (jsonSchema.success)
+                    {
+                        return jsonSchema;
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE GETTING ACCOUNT INFO BY LOGIN = " + loginName);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Update User information
+        /// </summary>
+        /// <param name="userDetails"></param>
+        /// <returns></returns>
+        public AutoLoginURLResponse UpdateUserInfo(UserDetails userDetails)
+        {
+            try
+            {
+                string strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}";
+                // The URL uses id as-is, while the line that sets user_id below needs it to be
+                // numeric.
+                strURL = strURL.Replace("{{UserId}}", userDetails.id.ToString());
+
+                List<KeyValuePair<string, string>> keyValuePairs = new List<KeyValuePair<string, string>>();
+                // Only non-empty fields are sent, so an empty value never clears a field on the
+                // server.
+                if (!string.IsNullOrEmpty(userDetails.login)) keyValuePairs.Add(new KeyValuePair<string, string>("login",userDetails.login));
+                if (!string.IsNullOrEmpty(userDetails.name)) keyValuePairs.Add(new KeyValuePair<string, string>("name",userDetails.name));
+                if (!string.IsNullOrEmpty(userDetails.NMLSProvider)) keyValuePairs.Add(new KeyValuePair<string, string>("NMLSProvider",userDetails.NMLSProvider));
+                if (!string.IsNullOrEmpty(userDetails.nmls_id)) keyValuePairs.Add(new KeyValuePair<string, string>("nmls_id",userDetails.nmls_id));
+                if (!string.IsNullOrEmpty(userDetails.surname)) keyValuePairs.Add(new KeyValuePair<string, string>("surname",userDetails.surname));
+                if (!string.IsNullOrEmpty(userDetails.email)) keyValuePairs.Add(new KeyValuePair<string, string>("email", userDetails.email));
+
+                string strJsonResult = new LMSCommunicator().SendHTTPPUTRequest(strURL, "PUT", keyValuePairs, "application/x-www-form-urlencoded");
+
+                if (!string.IsNullOrEmpty(strJsonResult))
+                {
+                    //Deserialize response to object . . .
+                    AutoLoginURLResponse jsonSchema = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
+                    // int.Parse throws for a non-numeric id; the catch then logs it and returns
+                    // null even though the update may have been applied.
+                    jsonSchema.user_id = int.Parse(userDetails.id);
+                    jsonSchema.email = userDetails.email;
+
+                    if (jsonSchema.success)
+                    {
+                        Users.LOG.Info("Successfully Updated User At LMS ...!!!");
+                    }
+                    else
+                    {
+                        Users.LOG.Error("ERROR WHILE UPDATE USER INFO = " + userDetails.id.ToString());
+                    }
+
+                    return jsonSchema;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Users.LOG.Error(ex);
+
+            }
+            return null;
+        }
+
+    }
+
+
+}
