@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Web;
 namespace LMSAdapter
 {
@@ -9,7 +10,7 @@ namespace LMSAdapter
     public class Constants
     {
         public const double PROJECT_VERSION = 1.2;
-        public const string BASE_URL = "https://courses.lms.example/";
+        public static readonly string BASE_URL = ConfigurationManager.AppSettings["LMSBaseURL"] ?? "https://courses.lms.example/";
         public const string ADD_USER_URL = "API/v1.0/User";
         public const string GET_ALL_USER_URL = "API/v1.0/Users";
         public const string ADD_COURSE_TO_USER_ACC_URL = "API/v1.0/Course/{{CourseId}}/AddUser";

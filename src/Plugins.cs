@@ -40,7 +40,7 @@ namespace LMSAdapter
         {
             try
             {
-                string url = "https://courses.lms-portal.example/API/v1.0/Plugin/ContentInfo";
+                string url = Constants.BASE_URL + Constants.GET_CONTENT_INFO_URL;
 
                 KeyValuePair<string, string> kp_courseId = new KeyValuePair<string, string>("course_id", courseId.ToString());
                 KeyValuePair<string, string> kp_lessonId = new KeyValuePair<string, string>("lesson_id", lessonId.ToString());

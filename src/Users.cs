@@ -38,7 +38,7 @@ namespace LMSAdapter
             string strJsonResult = string.Empty;
             try
             {
-                strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/", "GET", string.Empty, string.Empty);
+                strJsonResult = new LMSCommunicator().SendHTTPRequest(Constants.BASE_URL, "GET", string.Empty, string.Empty);
             }
             catch (Exception ex)
             {
@@ -57,7 +57,7 @@ namespace LMSAdapter
         {
             #region Newtonsoft.Json
 
-            string strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/API/v1.0/User", "POST", JsonConvert.SerializeObject(lMSCreateUser), "application/json");
+            string strJsonResult = new LMSCommunicator().SendHTTPRequest(Constants.BASE_URL + Constants.ADD_USER_URL, "POST", JsonConvert.SerializeObject(lMSCreateUser), "application/json");
 
             if (!string.IsNullOrEmpty(strJsonResult))
             {
@@ -89,7 +89,7 @@ namespace LMSAdapter
             // reply or any exception.
             try
             {
-                string strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/API/v1.0/User", "POST", JsonConvert.SerializeObject(lMSCreateUser), "application/json");
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(Constants.BASE_URL + Constants.ADD_USER_URL, "POST", JsonConvert.SerializeObject(lMSCreateUser), "application/json");
 
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
@@ -127,7 +127,7 @@ namespace LMSAdapter
         {
             try
             {
-                string strJsonResult = new LMSCommunicator().SendHTTPRequest("https://courses.lms-portal.example/API/v1.0/Users", "GET", string.Empty, string.Empty);
+                string strJsonResult = new LMSCommunicator().SendHTTPRequest(Constants.BASE_URL + Constants.GET_ALL_USER_URL, "GET", string.Empty, string.Empty);
 
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
@@ -163,7 +163,7 @@ namespace LMSAdapter
         {
             try
             {
-                string strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}/Catalog";
+                string strURL = Constants.BASE_URL + Constants.GET_CATELOG_OF_USER_URL;
                 // The id is put into the path as digits, so no escaping is needed.
                 strURL = strURL.Replace("{{UserId}}", userId.ToString());
 
@@ -203,7 +203,7 @@ namespace LMSAdapter
         {
             try
             {
-                string strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}";
+                string strURL = Constants.BASE_URL + Constants.GET_USER_DETAILS_URL;
                 strURL = strURL.Replace("{{UserId}}", userId.ToString());
 
                 string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
@@ -257,12 +257,12 @@ namespace LMSAdapter
                 if (IsActive == 1)
                 {
                     //Activate the User
-                    strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}/Activate";
+                    strURL = Constants.BASE_URL + Constants.ACTIVATE_USER_URL;
                 }
                 else if (IsActive == 0)
                 {
                     //Deactivate the User
-                    strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}/Deactivate";
+                    strURL = Constants.BASE_URL + Constants.DEACTIVATE_USER_URL;
                 }
 
                 strURL = strURL.Replace("{{UserId}}", userId.ToString());
@@ -319,7 +319,7 @@ namespace LMSAdapter
             {
                 Uri baseURI = null;
 
-                string strURL = "https://courses.lms-portal.example/API/v1.0/Autologin/{{LoginName}}";
+                string strURL = Constants.BASE_URL + Constants.GET_AUTO_LOGIN_URL;
                 // The login name is inserted without URL escaping, so a name with '/', '?' or
                 // spaces changes the path.
                 strURL = strURL.Replace("{{LoginName}}", loginName);
@@ -335,7 +335,7 @@ namespace LMSAdapter
                     if (jsonSchema.success)
                     {
                         //entire url to redirect to lms page directly appending base url with current url . . .
-                        baseURI = new Uri("https://courses.lms-portal.example/");
+                        baseURI = new Uri(Constants.BASE_URL);
                         // data is a relative path; joining it to the base gives a full address. A
                         // leading '/' in data replaces the base path, while an absolute URL in
                         // data replaces the base outright.
@@ -370,7 +370,7 @@ namespace LMSAdapter
             try
             {
 
-                string strURL = "https://courses.lms-portal.example/API/v1.0/Logout/{{LoginName}}";
+                string strURL = Constants.BASE_URL + Constants.LOGOUT_USER;
                 // Same unescaped insertion as the auto-login URL.
                 strURL = strURL.Replace("{{LoginName}}", loginName);
 
@@ -413,7 +413,7 @@ namespace LMSAdapter
         {
             try
             {
-                string strURL = "https://courses.lms-portal.example/API/v1.0/Users/{{EmailId}}";
+                string strURL = Constants.BASE_URL + Constants.GET_USER_DETAILS_BY_EMAIL;
                 // The email is placed in the path unescaped; characters such as '+' may reach the
                 // server changed.
                 strURL = strURL.Replace("{{EmailId}}", emailId);
@@ -456,7 +456,7 @@ namespace LMSAdapter
         {
             try
             {
-                string strURL = "https://courses.lms-portal.example/API/v1.0/Account/Status";
+                string strURL = Constants.BASE_URL + Constants.GET_USER_ACCOUNT_INFO;
                 // Credentials are sent as form fields through the helper, not in the URL.
                 string strJsonResult = new LMSCommunicator().SendHTTPPOSTRequest(strURL, "POST", "application/x-www-form-urlencoded", loginName, password);
 
@@ -494,7 +494,7 @@ namespace LMSAdapter
         {
             try
             {
-                string strURL = "https://courses.lms-portal.example/API/v1.0/User/{{UserId}}";
+                string strURL = Constants.BASE_URL + Constants.UPDATE_USER_INFO;
                 // The URL uses id as-is, while the line that sets user_id below needs it to be
                 // numeric.
                 strURL = strURL.Replace("{{UserId}}", userDetails.id.ToString());
