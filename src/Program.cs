@@ -14,6 +14,9 @@ namespace LMSAdapter
     {
         static void Main(string[] args)
         {
+            // Sends log4net's output to the console, as Testing does.
+            BasicConfigurator.Configure();
+
             // Turns on TLS 1.1 and 1.2; .NET 4.0 enables only older protocols by default, so HTTPS
             // calls can fail without this.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
