@@ -43,8 +43,6 @@ namespace LmsStandIn
         public LmsServer(string address, string key)
         {
             listener.Prefixes.Add(address);
-            // Answers a request without credentials with the challenge that makes HttpWebRequest send them.
-            listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
             basePath = new Uri(address).AbsolutePath;
             this.key = key;
             state = JsonConvert.DeserializeObject<State>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
@@ -131,10 +129,17 @@ namespace LmsStandIn
 
         object Answer(HttpListenerContext context)
         {
-            if (((HttpListenerBasicIdentity)context.User.Identity).Name != key)
-                throw new Refused(401, "Unauthorized", "The LMS key is not known");
             HttpListenerRequest request = context.Request;
             string body = new StreamReader(request.InputStream).ReadToEnd();
+            // HTTP Basic with the key as the user name. The challenge is sent here, after the body is
+            // read: the listener's own Basic scheme leaves the body unread, which stalls a kept-alive
+            // connection when HttpWebRequest sends the request again with its credentials.
+            string auth = request.Headers["Authorization"];
+            if (auth == null || !auth.StartsWith("Basic ") || Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))).Split(':')[0] != key)
+            {
+                context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"LMS\"");
+                throw new Refused(401, "Unauthorized", "The LMS key is not known");
+            }
             string path = request.Url.AbsolutePath.Substring(basePath.Length).TrimEnd('/');
             if (path.StartsWith("API/v1.0/")) path = path.Substring("API/v1.0/".Length);
             string[] segments = path.Split('/').Select(Uri.UnescapeDataString).ToArray();
