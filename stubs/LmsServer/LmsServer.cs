@@ -199,7 +199,11 @@ namespace LmsStandIn
             skills = Counted(new object[0]), u.NMLSProvider, u.nmls_id, u.ExamID
         };
 
-        static object Counted(IEnumerable<object> items) => new { count = items.Count(), list = items };
+        static object Counted(IEnumerable<object> items)
+        {
+            List<object> list = items.ToList();
+            return new { count = list.Count, list };
+        }
 
         object CreateUser(User u)
         {
