@@ -320,9 +320,8 @@ namespace LMSAdapter
                 Uri baseURI = null;
 
                 string strURL = Constants.BASE_URL + Constants.GET_AUTO_LOGIN_URL;
-                // The login name is inserted without URL escaping, so a name with '/', '?' or
-                // spaces changes the path.
-                strURL = strURL.Replace("{{LoginName}}", loginName);
+                // The login name is escaped, so a name with '/', '?' or spaces stays one path segment.
+                strURL = strURL.Replace("{{LoginName}}", Uri.EscapeDataString(loginName));
 
                 string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
 
@@ -371,8 +370,8 @@ namespace LMSAdapter
             {
 
                 string strURL = Constants.BASE_URL + Constants.LOGOUT_USER;
-                // Same unescaped insertion as the auto-login URL.
-                strURL = strURL.Replace("{{LoginName}}", loginName);
+                // Escaped as in the auto-login URL.
+                strURL = strURL.Replace("{{LoginName}}", Uri.EscapeDataString(loginName));
 
                 string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
 
@@ -414,9 +413,8 @@ namespace LMSAdapter
             try
             {
                 string strURL = Constants.BASE_URL + Constants.GET_USER_DETAILS_BY_EMAIL;
-                // The email is placed in the path unescaped; characters such as '+' may reach the
-                // server changed.
-                strURL = strURL.Replace("{{EmailId}}", emailId);
+                // The email is escaped, so characters such as '+' or '#' reach the server unchanged.
+                strURL = strURL.Replace("{{EmailId}}", Uri.EscapeDataString(emailId));
 
                 string strJsonResult = new LMSCommunicator().SendHTTPRequest(strURL, "GET", string.Empty, string.Empty);
 

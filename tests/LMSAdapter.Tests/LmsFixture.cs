@@ -15,9 +15,9 @@ namespace LMSAdapter.Tests
         public void Dispose() => server.Stop();
 
         /// <summary>A new account of the test's own, for a test that changes one.</summary>
-        public static LMSResponse NewUser()
+        public static LMSResponse NewUser(string loginEnd = "")
         {
-            string login = "t" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string login = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + loginEnd;
             return new Users().AddNewUser(new LMSCreateUser { login = login, name = "Test", surname = "User", email = login + "@example.com", password = "pw" });
         }
     }

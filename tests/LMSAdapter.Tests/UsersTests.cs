@@ -73,10 +73,12 @@ namespace LMSAdapter.Tests
         [Fact]
         public void AutoLoginUrlIsMadeAbsoluteAgainstTheConfiguredAddress()
         {
-            string login = LmsFixture.NewUser().data.login;
-            AutoLoginURLResponse reply = users.GetAutoLoginURL(login);
-            Assert.Equal(login, reply.login_name);
-            Assert.StartsWith(ConfigurationManager.AppSettings["LMSBaseURL"] + "autologin/" + login + "?token=", reply.data);
+            foreach (string login in new[] { LmsFixture.NewUser().data.login, LmsFixture.NewUser("/sales").data.login })
+            {
+                AutoLoginURLResponse reply = users.GetAutoLoginURL(login);
+                Assert.Equal(login, reply.login_name);
+                Assert.StartsWith(ConfigurationManager.AppSettings["LMSBaseURL"] + "autologin/" + login + "?token=", reply.data);
+            }
         }
 
         [Fact]
@@ -85,6 +87,7 @@ namespace LMSAdapter.Tests
             string login = LmsFixture.NewUser().data.login;
             users.GetAutoLoginURL(login);
             Assert.True(users.LogoutUser(login).success);
+            Assert.True(users.LogoutUser(LmsFixture.NewUser("/sales").data.login).success);
         }
 
         [Fact]
