@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Web;
@@ -98,15 +99,15 @@ namespace LMSAdapter
         {
             TimeZoneInfo timeZone = TimeZoneInfo.FindSystemTimeZoneById("Eastern Standard Time");
 
-            // A trailing Z is replaced by a space, so the parsed value is not treated as UTC.
+            // A trailing Z is replaced by a space; the text is read as UTC all the same.
             if (utcDateTime.Contains('Z'))
             {
                 utcDateTime = utcDateTime.Replace('Z', ' ');
             }
 
-            // Parses with the current culture; the result is then taken as local machine time by
-            // ToUniversalTime.
-            DateTime dateTime = Convert.ToDateTime(utcDateTime);
+            // Parses with the current culture, as UTC whatever the machine's zone; ToUniversalTime
+            // then leaves it as it is.
+            DateTime dateTime = DateTime.Parse(utcDateTime, null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
             DateTime DateTimeUTC = dateTime.ToUniversalTime();
 
             // Adds an hour when daylight time applies to the standard offset below.

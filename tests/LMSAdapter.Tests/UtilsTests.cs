@@ -22,11 +22,24 @@ namespace LMSAdapter.Tests
         }
 
         [Fact]
-        public void UtcTextBecomesNewYorkTime()
+        public void UtcTextBecomesNewYorkTimeWhateverTheMachinesZone()
         {
-            // Read as the machine's local time, so this holds where the zone is UTC (.ci/run sets TZ=UTC).
-            Assert.Equal(new DateTime(2021, 1, 15, 12, 0, 0), Utils.GetUTCToNYDateTime("2021-01-15T17:00:00Z"));
-            Assert.Equal(new DateTime(2021, 7, 1, 13, 0, 0), Utils.GetUTCToNYDateTime("2021-07-01T17:00:00Z"));
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            try
+            {
+                foreach (string machineZone in new[] { "UTC", "Asia/Tokyo" })
+                {
+                    Environment.SetEnvironmentVariable("TZ", machineZone);
+                    TimeZoneInfo.ClearCachedData();
+                    Assert.Equal(new DateTime(2021, 1, 15, 12, 0, 0), Utils.GetUTCToNYDateTime("2021-01-15T17:00:00Z"));
+                    Assert.Equal(new DateTime(2021, 7, 1, 13, 0, 0), Utils.GetUTCToNYDateTime("2021-07-01T17:00:00Z"));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
     }
 }
