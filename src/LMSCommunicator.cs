@@ -46,9 +46,9 @@ namespace LMSAdapter
 
                 if (!String.IsNullOrEmpty(postData))
                 {
-                    // The body is ASCII-encoded, so any non-ASCII character becomes '?'. Form
-                    // bodies are already URL-encoded, so they are ASCII either way.
-                    byte[] byteArray = Encoding.ASCII.GetBytes(postData);
+                    // The body is UTF-8-encoded, as JSON is. Form bodies are already URL-encoded,
+                    // so they are ASCII either way.
+                    byte[] byteArray = Encoding.UTF8.GetBytes(postData);
                     request.ContentLength = byteArray.Length;
                     Stream dataStream = request.GetRequestStream();
                     dataStream.Write(byteArray, 0, byteArray.Length);
@@ -58,9 +58,8 @@ namespace LMSAdapter
 
                 WebResponse response = request.GetResponse();
                 Stream dataStreamResponse = response.GetResponseStream();
-                // Encoding.Default is the machine's ANSI code page, not UTF-8, so non-ASCII JSON
-                // in the reply may be decoded wrongly.
-                StreamReader reader = new StreamReader(dataStreamResponse, System.Text.Encoding.Default);
+                // The JSON reply is decoded as UTF-8.
+                StreamReader reader = new StreamReader(dataStreamResponse, System.Text.Encoding.UTF8);
                 responseFromServer = reader.ReadToEnd();
                 dataStreamResponse.Close();
                 response.Close();
@@ -123,7 +122,7 @@ namespace LMSAdapter
                 }
                 WebResponse response = request.GetResponse();
                 Stream dataStreamResponse = response.GetResponseStream();
-                StreamReader reader = new StreamReader(dataStreamResponse, System.Text.Encoding.Default);
+                StreamReader reader = new StreamReader(dataStreamResponse, System.Text.Encoding.UTF8);
                 responseFromServer = reader.ReadToEnd();
                 dataStreamResponse.Close();
                 response.Close();
@@ -183,7 +182,7 @@ namespace LMSAdapter
                 }
                 WebResponse response = request.GetResponse();
                 Stream dataStreamResponse = response.GetResponseStream();
-                StreamReader reader = new StreamReader(dataStreamResponse, System.Text.Encoding.Default);
+                StreamReader reader = new StreamReader(dataStreamResponse, System.Text.Encoding.UTF8);
                 responseFromServer = reader.ReadToEnd();
                 dataStreamResponse.Close();
                 response.Close();

@@ -22,11 +22,11 @@ namespace LMSAdapter.Tests
             string raw = users.AddUser(new LMSCreateUser { login = "rawlogin", name = "Raw", surname = "Reply", email = "raw@example.com", password = "pw" });
             Assert.Contains("\"login\":\"rawlogin\"", raw);
 
-            var created = users.AddNewUser(new LMSCreateUser { login = "parsedlogin", name = "Parsed", surname = "Reply", email = "parsed@example.com", password = "pw" });
+            var created = users.AddNewUser(new LMSCreateUser { login = "parsedlogin", name = "Renée", surname = "Reply", email = "parsed@example.com", password = "pw" });
             Assert.True(created.success);
             Assert.Equal("parsed@example.com", created.email);
             Assert.Equal("parsedlogin", created.data.login);
-            Assert.Contains(users.GetAllUser(), u => u.id == created.data.id.ToString() && u.email == "parsed@example.com");
+            Assert.Contains(users.GetAllUser(), u => u.id == created.data.id.ToString() && u.email == "parsed@example.com" && u.name == "Renée");
         }
 
         [Fact]
