@@ -189,7 +189,16 @@ namespace LMSAdapter
             }
             catch (WebException ex)
             {
+                string responseText = string.Empty;
+                if (ex.Response != null)
+                {
+                    using (var reader = new System.IO.StreamReader(ex.Response.GetResponseStream()))
+                    {
+                        responseText = reader.ReadToEnd();
+                    }
+                }
                 LOG.Error(ex);
+                return responseText;
             }
             catch (Exception ex)
             {
