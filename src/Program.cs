@@ -85,7 +85,7 @@ namespace LMSAdapter
         {
             try
             {
-                StreamWriter writer = new StreamWriter(strFilePath, false);
+                using StreamWriter writer = new StreamWriter(strFilePath, false);
                 writer.WriteLine(headers);
                 for (int i = 0; i < stringList.Count; i++)
                 {
@@ -96,7 +96,7 @@ namespace LMSAdapter
             }
             catch (Exception e)
             {
-                // Errors go to the console only; the writer is not closed when a write throws.
+                // Errors go to the console only; the writer is closed when a write throws too.
                 Console.WriteLine(e);
             }
         }
