@@ -62,9 +62,9 @@ namespace LMSAdapter
             if (!string.IsNullOrEmpty(strJsonResult))
             {
                 //Deserialize response to object . . .
-                LMSResponse jsonSchema = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
+                LMSResponse apiResponse = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
 
-                if (jsonSchema.success)
+                if (apiResponse.success)
                 {
                     Users.LOG.Info("Successfully Submitted User At LMS ...!!!");
                 }
@@ -94,11 +94,11 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    LMSResponse jsonSchema = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
+                    LMSResponse apiResponse = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
                     // The response gives no email, so the one sent is attached so callers can
                     // match results to requests.
-                    jsonSchema.email = lMSCreateUser.email;
-                    if (jsonSchema.success)
+                    apiResponse.email = lMSCreateUser.email;
+                    if (apiResponse.success)
                     {
                         Users.LOG.Info("Successfully Submitted User At LMS ...!!!");
                     }
@@ -107,7 +107,7 @@ namespace LMSAdapter
                         Users.LOG.Error("Something went wrong while creating user at LMS ...!!!");
                     }
 
-                    return jsonSchema;
+                    return apiResponse;
                 }
             }
             catch (Exception ex)
@@ -132,11 +132,11 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    GetAllUserDetailsResponse jsonSchema = JsonConvert.DeserializeObject<GetAllUserDetailsResponse>(strJsonResult);
+                    GetAllUserDetailsResponse apiResponse = JsonConvert.DeserializeObject<GetAllUserDetailsResponse>(strJsonResult);
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
-                        return jsonSchema.data;
+                        return apiResponse.data;
                     }
                     else
                     {
@@ -172,11 +172,11 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    CatelogResponse jsonSchema = JsonConvert.DeserializeObject<CatelogResponse>(strJsonResult);
+                    CatelogResponse apiResponse = JsonConvert.DeserializeObject<CatelogResponse>(strJsonResult);
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
-                        return jsonSchema.data;
+                        return apiResponse.data;
                     }
                     else
                     {
@@ -211,13 +211,13 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    UserInfoResponse jsonSchema = JsonConvert.DeserializeObject<UserInfoResponse>(strJsonResult);
+                    UserInfoResponse apiResponse = JsonConvert.DeserializeObject<UserInfoResponse>(strJsonResult);
                     // The reply does not carry the id, so it is set from the argument.
-                    jsonSchema.user_id = userId;
+                    apiResponse.user_id = userId;
 
                     // The envelope is returned whether or not success is true; callers must check
                     // success and error themselves.
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
                         //do nothing here
                     }
@@ -228,7 +228,7 @@ namespace LMSAdapter
                         Users.LOG.Error("ERROR WHILE FETCHING CATELOG LIST");
                     }
 
-                    return jsonSchema;
+                    return apiResponse;
                 }
 
             }
@@ -274,10 +274,10 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    LMSResponse jsonSchema = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
-                    jsonSchema.user_id = userId;
+                    LMSResponse apiResponse = JsonConvert.DeserializeObject<LMSResponse>(strJsonResult);
+                    apiResponse.user_id = userId;
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
                         if (IsActive == 1)
                         {
@@ -295,7 +295,7 @@ namespace LMSAdapter
                         Users.LOG.Error("ERROR WHILE ACT/DACT USER ACC  USERID = " + userId.ToString());
                     }
 
-                    return jsonSchema;
+                    return apiResponse;
                 }
 
             }
@@ -328,25 +328,25 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    AutoLoginURLResponse jsonSchema = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
-                    jsonSchema.login_name = loginName;
+                    AutoLoginURLResponse apiResponse = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
+                    apiResponse.login_name = loginName;
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
                         //entire url to redirect to lms page directly appending base url with current url . . .
                         baseURI = new Uri(Constants.BASE_URL);
                         // data is a relative path; joining it to the base gives a full address. A
                         // leading '/' in data replaces the base path, while an absolute URL in
                         // data replaces the base outright.
-                        baseURI = new Uri(baseURI, jsonSchema.data);
-                        jsonSchema.data = baseURI.ToString();
+                        baseURI = new Uri(baseURI, apiResponse.data);
+                        apiResponse.data = baseURI.ToString();
                     }
                     else
                     {
                         Users.LOG.Error("ERROR WHILE GETTING AUTO LOGIN URL");
                     }
 
-                    return jsonSchema;
+                    return apiResponse;
                 }
 
             }
@@ -378,14 +378,14 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    AutoLoginURLResponse jsonSchema = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
+                    AutoLoginURLResponse apiResponse = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
 
                         // Unlike GetAutoLoginURL, a reply with success set to false gives null,
                         // not the envelope.
-                        return jsonSchema;
+                        return apiResponse;
                     }
                     else
                     {
@@ -421,11 +421,11 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    UserInformationDetails jsonSchema = JsonConvert.DeserializeObject<UserInformationDetails>(strJsonResult);
+                    UserInformationDetails apiResponse = JsonConvert.DeserializeObject<UserInformationDetails>(strJsonResult);
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
-                        return jsonSchema;
+                        return apiResponse;
                     }
                     else
                     {
@@ -461,12 +461,12 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    AccountInfo jsonSchema = JsonConvert.DeserializeObject<AccountInfo>(strJsonResult);
+                    AccountInfo apiResponse = JsonConvert.DeserializeObject<AccountInfo>(strJsonResult);
 
                     // found must still be checked; success only means the call worked.
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
-                        return jsonSchema;
+                        return apiResponse;
                     }
                     else
                     {
@@ -512,13 +512,13 @@ namespace LMSAdapter
                 if (!string.IsNullOrEmpty(strJsonResult))
                 {
                     //Deserialize response to object . . .
-                    AutoLoginURLResponse jsonSchema = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
+                    AutoLoginURLResponse apiResponse = JsonConvert.DeserializeObject<AutoLoginURLResponse>(strJsonResult);
                     // int.Parse throws for a non-numeric id; the catch then logs it and returns
                     // null even though the update may have been applied.
-                    jsonSchema.user_id = int.Parse(userDetails.id);
-                    jsonSchema.email = userDetails.email;
+                    apiResponse.user_id = int.Parse(userDetails.id);
+                    apiResponse.email = userDetails.email;
 
-                    if (jsonSchema.success)
+                    if (apiResponse.success)
                     {
                         Users.LOG.Info("Successfully Updated User At LMS ...!!!");
                     }
@@ -527,7 +527,7 @@ namespace LMSAdapter
                         Users.LOG.Error("ERROR WHILE UPDATE USER INFO = " + userDetails.id.ToString());
                     }
 
-                    return jsonSchema;
+                    return apiResponse;
                 }
 
             }
