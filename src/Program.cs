@@ -23,7 +23,7 @@ namespace LMSAdapter
 
             // The handshake result is not checked; the run goes on even when the call failed and
             // returned an empty string.
-            string strResult = new Users().PerformHandshake();
+            new Users().PerformHandshake();
 
             Console.WriteLine("Handshake DONE :");
 
@@ -36,7 +36,7 @@ namespace LMSAdapter
             KeyValuePair<string, string> kp1 = new KeyValuePair<string, string>("from_timestamp", courseInfo.from_timestamp);
             // Null values are kept in the list, so every key is passed on to the update call
             // whether or not it has a value.
-            KeyValuePair<string, string> kp2 = new KeyValuePair<string, string>("to_timestamp", courseInfo.to_timestamp != null ? courseInfo.to_timestamp.ToString() : null);
+            KeyValuePair<string, string> kp2 = new KeyValuePair<string, string>("to_timestamp", courseInfo.to_timestamp);
             KeyValuePair<string, string> kp3 = new KeyValuePair<string, string>("status", courseInfo.status);
             KeyValuePair<string, string> kp4 = new KeyValuePair<string, string>("score", courseInfo.score);
             KeyValuePair<string, string> kp5 = new KeyValuePair<string, string>("issued_certificate", courseInfo.issued_certificate != null ? courseInfo.issued_certificate.ToString() : null);
@@ -48,9 +48,9 @@ namespace LMSAdapter
             keys.Add(kp5);
 
             // Course 1012 for user 5619; Convert.ToInt32 throws if id is not numeric.
-            LMSResponse resAddCurriculum = new Courses().UpdateUserCourseDetails(Convert.ToInt32(courseInfo.id), 5619, keys);
+            LMSResponse resUpdateCourseDetails = new Courses().UpdateUserCourseDetails(Convert.ToInt32(courseInfo.id), 5619, keys);
 
-            Console.WriteLine("Curriculum Added " + resAddCurriculum.success.ToString());
+            Console.WriteLine("Curriculum Added " + resUpdateCourseDetails.success);
 
             // Holds the console window open until Enter is pressed.
             Console.ReadLine();
@@ -73,7 +73,7 @@ namespace LMSAdapter
             }
             catch (Exception ex)
             {
-                log.Error("Error Message: " + ex.Message.ToString());
+                log.Error("Error Message: " + ex.Message);
             }
         }
 
