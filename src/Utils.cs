@@ -56,7 +56,7 @@ namespace LMSAdapter
         {
             // Throws if the system has no zone with this id.
             TimeZoneInfo timeZone = TimeZoneInfo.FindSystemTimeZoneById("Eastern Standard Time");
-            var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var epoch = DateTime.UnixEpoch;
             // Seconds since 1970 in UTC; 86400 gives 1970-01-02 00:00 UTC, which is 19:00 on 1
             // January in New York.
             epoch = epoch.AddSeconds(unixTime);
@@ -70,7 +70,7 @@ namespace LMSAdapter
         /// <returns></returns>
         public static long ToUnixTime(DateTime dateTime)
         {
-            var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var epoch = DateTime.UnixEpoch;
             // Fractions of a second are cut off by the cast. A value of unspecified kind is
             // treated as local time before conversion.
             return (long)(dateTime.ToUniversalTime() - epoch).TotalSeconds;
