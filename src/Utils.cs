@@ -105,10 +105,8 @@ namespace LMSAdapter
                 utcDateTime = utcDateTime.Replace('Z', ' ');
             }
 
-            // Parses with the current culture, as UTC whatever the machine's zone; ToUniversalTime
-            // then leaves it as it is.
-            DateTime dateTime = DateTime.Parse(utcDateTime, null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
-            DateTime DateTimeUTC = dateTime.ToUniversalTime();
+            // Parses with the current culture, as UTC whatever the machine's zone.
+            DateTime DateTimeUTC = DateTime.Parse(utcDateTime, null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
 
             // Adds an hour when daylight time applies to the standard offset below.
             if (timeZone.IsDaylightSavingTime(DateTimeUTC))
@@ -119,8 +117,6 @@ namespace LMSAdapter
             // BaseUtcOffset.Hours is -5 for this zone, so 17:00 UTC gives 12:00, or 13:00 during
             // daylight time.
             DateTime DateTimeNY = DateTimeUTC.AddHours(timeZone.BaseUtcOffset.Hours);
-
-            string ActualDateTime = DateTimeNY.ToString("yyyy-MM-dd HH:mm:ss tt");
 
             return DateTimeNY;
         }
