@@ -524,7 +524,7 @@ namespace LMSAdapter
                     }
                     else
                     {
-                        Users.LOG.Error("ERROR WHILE UPDATE USER INFO = " + userDetails.id.ToString());
+                        Users.LOG.Error("ERROR WHILE UPDATE USER INFO = " + userDetails.id);
                     }
 
                     return apiResponse;
