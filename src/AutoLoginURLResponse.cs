@@ -10,7 +10,7 @@ namespace LMSAdapter
         public int user_id { get; set; }
         public int course_id { get; set; }
         /// <summary>
-        /// curriculum_id is never set in the shown code.
+        /// curriculum_id is set by none of the calls that return this type.
         /// </summary>
         public int curriculum_id { get; set; }
         public string login_name { get; set; }

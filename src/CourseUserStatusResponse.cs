@@ -1,8 +1,8 @@
 namespace LMSAdapter
 {
     /// <summary>
-    /// Response envelope for a learner's status in one course; user_id and course_id are not shown
-    /// being filled here, so they may stay zero after deserializing.
+    /// Response envelope for a learner's status in one course; GetCourseUserStatus fills user_id and
+    /// course_id from its arguments.
     /// </summary>
     public class CourseUserStatusResponse
     {

@@ -245,9 +245,8 @@ namespace LMSAdapter
                     if (apiResponse.success)
                     {
                         // Reformats the status for display; for example, "not_attempted" becomes
-                        // "Not Attempted", assuming Utils.UppercaseWords capitalises each word. A
-                        // null data or status throws here, and the exception is caught and logged,
-                        // so null is returned.
+                        // "Not Attempted". A null data or status throws here, and the exception is
+                        // caught and logged, so null is returned.
                         apiResponse.data.status = apiResponse.data.status.Replace('_', ' ');
                         apiResponse.data.status = Utils.UppercaseWords(apiResponse.data.status);
                     }
